@@ -135,8 +135,6 @@ namespace SolvaTro
 		/// Path of the theme package currently selected in comboPackage.
 		/// </summary>
 		string selectedPackagePath;
-		/// <summary>地域データを格納するハッシュ</summary>
-		private Hashtable locations;
 
 		/// <summary>
 		/// locationsハッシュに地域一次細分区域の座標を格納する
