@@ -260,7 +260,7 @@ namespace SolvaTro {
 				windowBackImage = null;
 			}
 			windowBackImageAlpha = Math.Min(Math.Max(settings.getIntData("window.backgroundImageAlpha", 255), 0), 255);
-			settings.setIntData("calendar.backgroundImageAlpha", windowBackImageAlpha);
+			settings.setIntData("window.backgroundImageAlpha", windowBackImageAlpha);
 			windowBackLayout = Math.Min(Math.Max(settings.getIntData("window.backgroundLayout", 0), 0), 7);
 			settings.setIntData("window.backgroundLayout", windowBackLayout);
 			//c:border

@@ -56,7 +56,7 @@ namespace SolvaTro
                     // The theme file path is turned into an absolute Uri so that a relative image
                     // path inside the theme is resolved against the theme file's own location. If
                     // the stored value is already an absolute path, it replaces the base entirely.
-                    Uri baseUri = new Uri(file);
+                    Uri baseUri = new Uri(System.IO.Path.GetFullPath(file));
                     Uri useUri = new Uri(baseUri, settings.getStringData("window.backgroundImage", ""));
                     // LocalPath converts the combined Uri back to a plain file-system path,
                     // unescaping characters such as %20, so the text box holds a path a user can

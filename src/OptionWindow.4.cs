@@ -208,7 +208,6 @@ namespace SolvaTro
 			this.Text = General.name + "設定";
 			this.Width = 640;
 			this.Height = 500;
-			this.AutoSize = true;
 			this.FormBorderStyle = FormBorderStyle.FixedSingle;
 			this.MaximizeBox = false;
 			// The dialog follows the main window's TopMost flag so it does not open hidden behind
@@ -407,7 +406,7 @@ namespace SolvaTro
 					{
 						// Bundled themes are resolved by name under the relative "themes" folder.
 						// A relative path is resolved against the current working directory.
-						loadColorPackage("themes\\" + comboPackage.Text + ".xml");
+						loadColorPackage(Path.Combine("themes", comboPackage.Text + ".xml"));
 					}
 				}
 			}

@@ -38,7 +38,7 @@ namespace SolvaTro
 						string bkimg = Path.GetFileNameWithoutExtension(file) + "_" + Path.GetFileName(this.txtWindowBackImage.Text);
 						bool exportImage = false;
 
-						if (File.Exists(Path.GetDirectoryName(file) + "\\" + bkimg))
+						if (File.Exists(Path.Combine(Path.GetDirectoryName(file), bkimg)))
 						{
 							if (!(MessageBox.Show("エクスポート先に同名の画像が存在します。上書きしますか？", "画像の上書き", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == System.Windows.Forms.DialogResult.Yes))
 							{
@@ -56,7 +56,7 @@ namespace SolvaTro
 
 						if (exportImage)
 						{
-							File.Copy(this.txtWindowBackImage.Text, Path.GetDirectoryName(file) + "\\" + bkimg, true);
+							File.Copy(this.txtWindowBackImage.Text, Path.Combine(Path.GetDirectoryName(file), bkimg), true);
 							s.setStringData("window.backgroundImage", bkimg);
 						}
 					}
