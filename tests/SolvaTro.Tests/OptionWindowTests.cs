@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -36,8 +37,7 @@ namespace SolvaTro.Tests {
 		[Fact]
 		public void AThemeExportedWithItsImageAppliesAgainFromTheList() {
 			string themes = Path.Combine(Application.StartupPath, "themes");
-			if (Directory.Exists(themes)) Directory.Delete(themes, true);
-			Directory.CreateDirectory(themes);
+			File.Delete(Path.Combine(themes, "mine_back.png"));
 			string image = Path.Combine(Application.StartupPath, "back.png");
 			using (Bitmap bitmap = new Bitmap(8, 8)) bitmap.Save(image);
 			MainWindow window = Ui.Start();
@@ -49,6 +49,7 @@ namespace SolvaTro.Tests {
 
 			dialog = Open(window);
 			ComboBox list = Ui.Get<ComboBox>(dialog, "comboPackage");
+			Assert.Contains("標準", list.Items.Cast<string>());
 			list.SelectedItem = "mine";
 			Assert.Equal(2, Ui.Answering(DialogResult.OK, () => Ui.Call(dialog, "clickSetPackageButton", dialog, System.EventArgs.Empty)).Count);
 			Assert.Equal(Color.FromArgb(0x12, 0x34, 0x56).ToArgb(), Ui.Get<Button>(dialog, "btnWindowBackColor").BackColor.ToArgb());
