@@ -38,7 +38,7 @@ namespace SolvaTro.Tests {
 
 			Label caption = Ui.Get<Label>(window, "captionArea");
 			Cursor.Position = caption.PointToScreen(new Point(caption.Width / 2, caption.Height / 2));
-			Ui.Call(window, "WndProc", Message.Create(window.Handle, 0xA3, (IntPtr) 2, IntPtr.Zero));
+			Ui.Call(caption, "WndProc", Message.Create(caption.Handle, 0x203, IntPtr.Zero, IntPtr.Zero));
 			Ui.Pump();
 			Assert.Equal(Month(now), window.Text);
 			window.Close();
