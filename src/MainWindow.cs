@@ -228,7 +228,7 @@ namespace SolvaTro {
 				detailsArea.Size = new Size(w / 5, (h - captionHeight)  * 3 / 5);
 				detailsArea.Location = new Point(w * 3 / 10 + x, h - detailsArea.Height + x);
 				calendarArea.Size = new Size(w / 2, h - captionHeight);
-				calendarArea.Location = new Point(w / 2, captionHeight + x);
+				calendarArea.Location = new Point(w / 2 + x, captionHeight + x);
 			}
 
 			// The cached background holds the old size, so it is dropped and painted again on the
@@ -853,7 +853,7 @@ namespace SolvaTro {
 				aspect = Math.Min(prtHeight / 5, moonFontSize * 5 / 3);
 				prtSize = Math.Min(prtWidth, prtHeight - aspect);
 				prtRect = new Rectangle(((int) (prtWidth - prtSize * 4 / 5) / 2), (prtHeight - aspect - prtSize) / 2, (int) (prtSize * 4 / 5), (int) (prtSize * 4 / 5));
-				txtRect = new Rectangle(0, (int) (prtWidth + prtSize - aspect) / 2, prtWidth, aspect);
+				txtRect = new Rectangle(0, (int) (prtHeight + prtSize - aspect) / 2, prtWidth, aspect);
 			}
 			int dispDay = (targetDay == 0) ? calendarDay : targetDay;
 
@@ -936,7 +936,7 @@ namespace SolvaTro {
 		}
 
 		/// <summary>
-		/// Runs every 200 ms on a timer thread; the clock repaints only when the minute changes.
+		/// Runs every 200 ms on the window's thread; the clock repaints only when the minute changes.
 		/// </summary>
 		private void elapsedTimer(Object source, ElapsedEventArgs e) {
 			int oldMinute = clock.perMinute;
@@ -1082,6 +1082,7 @@ namespace SolvaTro {
 			timer = new System.Timers.Timer(200);
 			timer.Elapsed += new ElapsedEventHandler(elapsedTimer);
 			timer.AutoReset = true;
+			timer.SynchronizingObject = this;
 			timer.Enabled = true;
 		}
 		
@@ -1206,6 +1207,9 @@ namespace SolvaTro {
 						gra.FillPath(borderBrush, path);
 					}
 				}
+				backColorBrush.Dispose();
+				borderBrush.Dispose();
+				gra.Dispose();
 			}
 			e.Graphics.DrawImage(paintedImage, 0, 0);
 		}

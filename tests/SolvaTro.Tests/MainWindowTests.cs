@@ -81,6 +81,12 @@ namespace SolvaTro.Tests {
 			Assert.InRange(clock.sunrise, 4 * 60, 12 * 60 - 1);
 			Assert.InRange(clock.sunset, 12 * 60 + 1, 20 * 60);
 			Assert.Equal(clock.sunset - clock.sunrise, clock.daytime);
+
+			// The clock ticks on the window's thread, never beside a paint.
+			int ticked = 0;
+			Ui.Get<System.Timers.Timer>(window, "timer").Elapsed += (s, e) => ticked = System.Threading.Thread.CurrentThread.ManagedThreadId;
+			for (int i = 0; i < 20 && ticked == 0; i++) Ui.Pump();
+			Assert.Equal(System.Threading.Thread.CurrentThread.ManagedThreadId, ticked);
 			window.Close();
 		}
 
