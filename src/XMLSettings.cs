@@ -157,7 +157,7 @@ namespace SolvaTro
 		{
 			// The format carries no time zone or fractions of a second; getDateTimeData parses the
 			// same pattern with the invariant culture.
-			return setData("datetime",key,value.ToString("yyyy-MM-ddTHH:mm:ss"));
+			return setData("datetime",key,value.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture));
 		}
 		public bool setDoubleData(string key, double value)
 		{
@@ -368,8 +368,9 @@ namespace SolvaTro
 					{
 						XmlNode n = nl.Item(i);
 						//直接子を持たないか、子がdatetimeやstringなどのデータ要素であれば消す
-						if(n.ChildNodes.Count==0
-						|| (n.ChildNodes.Count==1 && n.FirstChild.NodeType == XmlNodeType.Text))
+						if((c==s.Length-1 || n.LocalName=="group")
+						&& (n.ChildNodes.Count==0
+						|| (n.ChildNodes.Count==1 && n.FirstChild.NodeType == XmlNodeType.Text)))
 						{
 							n.ParentNode.RemoveChild(n);
 							returnvalue = true;

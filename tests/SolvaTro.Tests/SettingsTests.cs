@@ -1,4 +1,7 @@
+using System;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -25,6 +28,19 @@ namespace SolvaTro.Tests {
 			Assert.Equal(5, new XMLSettings(file).getIntData("a.b", 0));
 			Assert.True(s.clearData("a.b"));
 			Assert.False(s.hasData("a"));
+
+			// A date reads back whatever the culture that wrote it.
+			DateTime date = new DateTime(2026, 12, 13, 8, 30, 0);
+			CultureInfo culture = (CultureInfo) CultureInfo.InvariantCulture.Clone();
+			culture.DateTimeFormat.TimeSeparator = ".";
+			CultureInfo old = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = culture;
+			try {
+				Assert.True(s.setDateTimeData("d", date));
+			} finally {
+				Thread.CurrentThread.CurrentCulture = old;
+			}
+			Assert.Equal(date, s.getDateTimeData("d", DateTime.MinValue));
 		}
 
 		[Fact]
