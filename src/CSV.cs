@@ -31,21 +31,21 @@ namespace SolvaTro
 			if (File.Exists (this.file))
 			{
 				/* CSV 取り込み */
-				TextFieldParser parser = new TextFieldParser (this.file, Encoding.GetEncoding ("Shift_JIS"));
-
-				/* 区切りを指定 */
-				parser.TextFieldType = FieldType.Delimited;
-				parser.SetDelimiters (",");
-
-				/* 結果取得 */
-				while (!parser.EndOfData)
+				using (TextFieldParser parser = new TextFieldParser (this.file, Encoding.GetEncoding ("Shift_JIS")))
 				{
-					// Rows keep whatever field count they have; callers check the count before
-					// use.
-					string[] record = parser.ReadFields ();
-					returnVal.Add (record);
+					/* 区切りを指定 */
+					parser.TextFieldType = FieldType.Delimited;
+					parser.SetDelimiters (",");
+
+					/* 結果取得 */
+					while (!parser.EndOfData)
+					{
+						// Rows keep whatever field count they have; callers check the count before
+						// use.
+						string[] record = parser.ReadFields ();
+						returnVal.Add (record);
+					}
 				}
-				parser.Close ();
 			}
 
 			/* 返り値 */

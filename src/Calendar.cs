@@ -252,7 +252,7 @@ namespace SolvaTro
 									for (int m = -1; m < 16; m++)
 									{
 										/* 対象月の最大日を超えていたら除外 */
-										if (tmp > DateTime.DaysInMonth (m < 1 ? (m > 12 ? year + 1 : year - 1) : year, (m < 1 ? m + 12 : (m > 12 ? m - 12 : m))))
+										if (tmp > DateTime.DaysInMonth (m < 1 ? year - 1 : (m > 12 ? year + 1 : year), (m < 1 ? m + 12 : (m > 12 ? m - 12 : m))))
 											continue;
 
 										/* 検査する日を設定 */
@@ -296,7 +296,7 @@ namespace SolvaTro
 								else if (str.Length >= 3 && Array.IndexOf (dowName, str.Substring (0, 3)) > -1)
 								{
 									/* 日付を抽出する */
-									if (!int.TryParse (str.Substring (3), out tmp) && str.Substring (3) != "" || tmp < 1 || 5 < tmp)
+									if (!int.TryParse (str.Substring (3), out tmp) && str.Substring (3) != "" || str.Substring (3) != "" && tmp < 1 || 5 < tmp)
 										goto DAYLIST_NEXTDATA;
 
 									/* 開始、終了日の指定 */
@@ -311,8 +311,8 @@ namespace SolvaTro
 									for (double d = dS; d < dE; d += 7)
 									{
 										// (Day + 6) / 7 gives the week of the month; day 8 gives
-										// 2. An empty number leaves tmp at zero, which the range
-										// check rejects, so tmp is never zero in this loop.
+										// 2. An empty number leaves tmp at zero, which takes every
+										// such weekday in the period.
 										if (tmp == 0 || (this.getDateByJulianDay (d).Day + 6) / 7 == tmp)
 										{
 											condD.Add (d);
@@ -618,7 +618,7 @@ namespace SolvaTro
 
 										/* 加減算日数を算出 */
 										int diff = diffP == -1 ? diffL : (diffL == -1 ? -diffP :
-										(diffP > diffL ? diffL : (-diffP < diffL ? -diffP : (this.getDateByJulianDay (date).Hour < 12 ? -diffP : diffL))));
+										(diffP > diffL ? diffL : (diffP < diffL ? -diffP : (this.getDateByJulianDay (date).Hour < 12 ? -diffP : diffL))));
 										eDays[l] = date + diff;
 									}
 								}
