@@ -18,7 +18,7 @@ namespace SolvaTro
             XMLSettings settings = new XMLSettings(file);
             if (settings.isValid==false)
             {
-                _ = MessageBox.Show("テーマの形式が不正です。", "テーマ適用エラー", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show("テーマの形式が不正です。", "テーマ適用エラー", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
 
@@ -361,7 +361,7 @@ namespace SolvaTro
 
             // This confirmation is shown once, after all keys have been processed, and it appears
             // even when a valid file contained none of the recognised keys.
-            _ = MessageBox.Show("テーマを適用しました。", "テーマ適用", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            MessageBox.Show("テーマを適用しました。", "テーマ適用", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
     }
 }
