@@ -11,6 +11,7 @@ using System.Timers;
 
 namespace SolvaTro {
 	internal class MainWindow : Form {
+		private const int WM_NCHITTEST = 0x84;
 		private const int WM_NCLBUTTONDBLCLK = 0xA3;
 		private const int HT_CAPTION = 2;
 		private const int HT_LEFT = 10;
@@ -120,42 +121,42 @@ namespace SolvaTro {
 		protected override void WndProc(ref Message m) {
 			// The cursor position is read instead of LParam, so coordinates are client-relative
 			// whatever the message.
-			int LParam_X = PointToClient(Cursor.Position).X;
-			int LParam_Y = PointToClient(Cursor.Position).Y;
-			// 0x84 is WM_NCHITTEST; the default handler runs first and its result is then
-			// replaced, giving a borderless window resize edges 5 pixels wide.
-			if (m.Msg == 0x84) {
+			int cursorX = PointToClient(Cursor.Position).X;
+			int cursorY = PointToClient(Cursor.Position).Y;
+			// The default handler runs first and its result is then replaced, giving a borderless
+			// window resize edges 5 pixels wide.
+			if (m.Msg == WM_NCHITTEST) {
 				base.WndProc(ref m);
 				// Each corner zone is a triangle that widens with the border radius, so rounded
 				// corners still offer a diagonal resize grip.
-				if (LParam_X > Width - 5 - windowBorderRadius && LParam_Y < 5 + windowBorderRadius && Width - LParam_X + LParam_Y < windowBorderRadius + 10) {
+				if (cursorX > Width - 5 - windowBorderRadius && cursorY < 5 + windowBorderRadius && Width - cursorX + cursorY < windowBorderRadius + 10) {
 					m.Result = (IntPtr) HT_TOPRIGHT;
-				} else if (LParam_X > Width - 5 - windowBorderRadius && LParam_Y > Height - 5 - windowBorderRadius && Width + Height - LParam_X - LParam_Y < windowBorderRadius + 10) {
+				} else if (cursorX > Width - 5 - windowBorderRadius && cursorY > Height - 5 - windowBorderRadius && Width + Height - cursorX - cursorY < windowBorderRadius + 10) {
 					m.Result = (IntPtr)HT_BOTTOMRIGHT;
-				} else if (LParam_X < 5 + windowBorderRadius && LParam_Y > Height - 5 - windowBorderRadius && Height + LParam_X - LParam_Y < windowBorderRadius + 10) {
+				} else if (cursorX < 5 + windowBorderRadius && cursorY > Height - 5 - windowBorderRadius && Height + cursorX - cursorY < windowBorderRadius + 10) {
 					m.Result = (IntPtr) HT_BOTTOMLEFT;
-				} else if (LParam_X < 5 + windowBorderRadius && LParam_Y < 5 + windowBorderRadius && LParam_X + LParam_Y < windowBorderRadius + 10) {
+				} else if (cursorX < 5 + windowBorderRadius && cursorY < 5 + windowBorderRadius && cursorX + cursorY < windowBorderRadius + 10) {
 					m.Result = (IntPtr)HT_TOPLEFT;
-				} else if (LParam_Y < 5) {
+				} else if (cursorY < 5) {
 					m.Result = (IntPtr) HT_TOP;
-				} else if (LParam_X > Width - 5) {
+				} else if (cursorX > Width - 5) {
 					m.Result = (IntPtr) HT_RIGHT;
-				} else if (LParam_Y > Height - 5) {
+				} else if (cursorY > Height - 5) {
 					m.Result = (IntPtr) HT_BOTTOM;
-				} else if (LParam_X < 5) {
+				} else if (cursorX < 5) {
 					m.Result = (IntPtr) HT_LEFT;
 				} else {
 					// Only points at or above the caption's bottom edge drag the window; elsewhere
 					// the default hit result is kept so the child controls get the mouse.
-					if (!(LParam_Y > captionArea.Bounds.Bottom)) {
+					if (cursorY <= captionArea.Bounds.Bottom) {
 						m.Result = (IntPtr) HT_CAPTION;
 					}
 				}
 			} else if (m.Msg == WM_NCLBUTTONDBLCLK) {
 				// The 4-pixel margins and the corner radius keep double clicks on the resize edges
 				// from counting.
-				if (LParam_X > windowBorderRadius + 4 && LParam_X < Width - windowBorderRadius - 4
-					&& LParam_Y > 4 && LParam_Y <= captionArea.Bounds.Bottom) {
+				if (cursorX > windowBorderRadius + 4 && cursorX < Width - windowBorderRadius - 4
+					&& cursorY > 4 && cursorY <= captionArea.Bounds.Bottom) {
 						dblclickCaption();
 				}
 			} else {
@@ -179,7 +180,7 @@ namespace SolvaTro {
 			int w = ClientSize.Width - windowBorderWidth * 2 - windowBorderRadius - 10;
 			int h = ClientSize.Height - windowBorderWidth * 2 - windowBorderRadius - 10;
 			int x = windowBorderWidth + windowBorderRadius /2 + 5;
-			double ar = (double) w / (double) h;
+			double ar = (double) w / h;
 			// Caption height follows the font size but never exceeds a ninth of the width;
 			// example: w 200, font 12 gives min(22, 20) = 20.
 			int captionHeight = Math.Min(w / 9, captionFontSize * 5 / 3);
@@ -243,7 +244,7 @@ namespace SolvaTro {
 			// Relative paths, such as the background image, are resolved against the program
 			// folder.
 			Directory.SetCurrentDirectory(Application.StartupPath);
-			//a)window b:background
+			//window background
 			int colIntVal = Math.Min(Math.Max(settings.getIntData("window.backgroundColor", 0x000000), 0x000000), 0xffffff);
 			settings.setIntData("window.backgroundColor", colIntVal);
 			windowBackColor = ColorTranslator.FromWin32(colIntVal);
@@ -263,7 +264,7 @@ namespace SolvaTro {
 			settings.setIntData("window.backgroundImageAlpha", windowBackImageAlpha);
 			windowBackLayout = Math.Min(Math.Max(settings.getIntData("window.backgroundLayout", 0), 0), 7);
 			settings.setIntData("window.backgroundLayout", windowBackLayout);
-			//c:border
+			//border
 			colIntVal = settings.getIntData("window.borderColor", 0xccccCC);
 			settings.setIntData("window.borderColor", colIntVal);
 			windowBorderColor = ColorTranslator.FromWin32(colIntVal);
@@ -271,11 +272,11 @@ namespace SolvaTro {
 			settings.setIntData("window.borderRadius", windowBorderRadius);
 			windowBorderWidth = Math.Min(Math.Max(settings.getIntData("window.borderWidth", 1), 0), 16);
 			settings.setIntData("window.borderWidth", windowBorderWidth);
-			//d:window opacity
+			//window opacity
 			windowOpacity = Math.Min(Math.Max(settings.getIntData("window.opacity", 100), 0), 100);
 			settings.setIntData("window.opacity", windowOpacity);
-			Opacity = (double) windowOpacity / 100.0;
-			//e:antialias
+			Opacity = windowOpacity / 100.0;
+			//antialias
 			int intVal = Math.Min(Math.Max(settings.getIntData("window.fontRendering", 2), 0), 4);
 			settings.setIntData("window.fontRendering", intVal);
 			// The clamped range 0 to 4 matches the cases, so every value sets a hint.
@@ -287,7 +288,7 @@ namespace SolvaTro {
 			case 4: windowFontRendering = TextRenderingHint.ClearTypeGridFit; break;
 			}
 			
-			//f:caption
+			//caption
 			colIntVal = Math.Min(Math.Max(settings.getIntData("caption.textColor", 0xffffff), 0x000000), 0xffffff);
 			int colIntAlphaVal = Math.Min(Math.Max(settings.getIntData("caption.textColorAlpha", 255), 0), 255);
 			captionTextColor = Color.FromArgb(colIntAlphaVal, ColorTranslator.FromWin32(colIntVal));
@@ -300,7 +301,7 @@ namespace SolvaTro {
 			captionFontStyle = Math.Min(Math.Max(settings.getIntData("caption.fontStyle", 1), 0), 3);
 			settings.setIntData("caption.fontStyle", captionFontStyle);
 
-			//g:calendar
+			//calendar
 			calendarWeekStart = Math.Min(Math.Max(settings.getIntData("calendar.weekStart", 0), 0), 6);
 			settings.setIntData("calendar.weekStart", calendarWeekStart);
 			colIntVal = Math.Min(Math.Max(settings.getIntData("calendar.textColor", 0xffffff), 0x000000), 0xffffff);
@@ -360,7 +361,7 @@ namespace SolvaTro {
 			calendarFontStyle = Math.Min(Math.Max(settings.getIntData("calendar.fontStyle", 0), 0), 3);
 			settings.setIntData("calendar.fontStyle", calendarFontStyle);
 
-			//h:cal.details
+			//details
 			colIntVal = Math.Min(Math.Max(settings.getIntData("details.textColor", 0xffffff), 0x000000), 0xffffff);
 			colIntAlphaVal = Math.Min(Math.Max(settings.getIntData("details.textColorAlpha", 255), 0), 255);
 			detailsTextColor = Color.FromArgb(colIntAlphaVal, ColorTranslator.FromWin32(colIntVal));
@@ -383,7 +384,7 @@ namespace SolvaTro {
 			detailsFontStyle = Math.Min(Math.Max(settings.getIntData("details.fontStyle", 0), 0), 3);
 			settings.setIntData("details.fontStyle", detailsFontStyle);
 			
-			//i:moon
+			//moon
 			colIntVal = Math.Min(Math.Max(settings.getIntData("moon.lightColor", 0x00CCff), 0x000000), 0xffffff);
 			moonLightColor = ColorTranslator.FromWin32(colIntVal);
 			settings.setIntData("moon.lightColor", colIntVal);
@@ -404,7 +405,7 @@ namespace SolvaTro {
 			moonFontStyle = Math.Min(Math.Max(settings.getIntData("moon.fontStyle", 0), 0), 3);
 			settings.setIntData("moon.fontStyle", moonFontStyle);
 
-			//j:clock parts
+			//clock
 			colIntVal = Math.Min(Math.Max(settings.getIntData("clock.backgroundColor", 0x000000), 0x000000), 0xffffff);
 			colIntAlphaVal = Math.Min(Math.Max(settings.getIntData("clock.backgroundColorAlpha", 255), 0), 255);
 			clockBackColor = Color.FromArgb(colIntAlphaVal, ColorTranslator.FromWin32(colIntVal));
@@ -418,13 +419,13 @@ namespace SolvaTro {
 			clockBorderWidth = Math.Min(Math.Max(settings.getIntData("clock.borderWidth", 1), 0), 16);
 			settings.setIntData("clock.borderWidth", clockBorderWidth);
 
-			//j-A:clock.japanese
-			int ddmmss = Math.Min(Math.Max(settings.getIntData("clock.japanese.longitude", 502890), 439200), 565199);
-			settings.setIntData("clock.japanese.longitude", ddmmss);
-			clockJLongitude = (double) ddmmss / 3600;
-			ddmmss = Math.Min(Math.Max(settings.getIntData("clock.japanese.latitude", 128483), 72000), 183599);
-			settings.setIntData("clock.japanese.latitude", ddmmss);
-			clockJLatitude = (double) ddmmss / 3600;
+			//clock.japanese
+			int arcSeconds = Math.Min(Math.Max(settings.getIntData("clock.japanese.longitude", 502890), 439200), 565199);
+			settings.setIntData("clock.japanese.longitude", arcSeconds);
+			clockJLongitude = (double) arcSeconds / 3600;
+			arcSeconds = Math.Min(Math.Max(settings.getIntData("clock.japanese.latitude", 128483), 72000), 183599);
+			settings.setIntData("clock.japanese.latitude", arcSeconds);
+			clockJLatitude = (double) arcSeconds / 3600;
 			// The clock exists only after the constructor's first call, so the location is pushed
 			// to it just on later refreshes.
 			if (clock != null) {
@@ -451,7 +452,7 @@ namespace SolvaTro {
 			clockJFontStyle = Math.Min(Math.Max(settings.getIntData("clock.japanese.fontStyle", 1), 0), 3);
 			settings.setIntData("clock.japanese.fontStyle", clockJFontStyle);
 
-			//j-B:clock.western
+			//clock.western
 			colIntVal = Math.Min(Math.Max(settings.getIntData("clock.western.hourHandColor", 0xAAAAaa), 0x000000), 0xffffff);
 			colIntAlphaVal = Math.Min(Math.Max(settings.getIntData("clock.western.hourHandColorAlpha", 255), 0), 255);
 			clockWHrHandColor = Color.FromArgb(colIntAlphaVal, ColorTranslator.FromWin32(colIntVal));
@@ -641,21 +642,21 @@ namespace SolvaTro {
 		}
 
 		private void paintClock(object sender, PaintEventArgs e) {
-			int ticWidth = clockArea.Width;
-			int ticHeight = clockArea.Height;
+			int areaWidth = clockArea.Width;
+			int areaHeight = clockArea.Height;
 
 			// The dial takes 95 % of the smaller side, leaving a margin for the border pen.
-			int clockSize = Math.Min(ticWidth, ticHeight) * 19 / 20; //パーツの大きさ
-			float centerX = (float) ticWidth / 2f; //クロックのx座標
-			float centerY = (float) ticHeight / 2f; //クロックのy座標
+			int clockSize = Math.Min(areaWidth, areaHeight) * 19 / 20; //パーツの大きさ
+			float centerX = areaWidth / 2f; //クロックのx座標
+			float centerY = areaHeight / 2f; //クロックのy座標
 			// Pen widths are capped at a fortieth of the dial so wide settings do not swallow a
 			// small clock.
-			float borderWidth = Math.Min((float) clockBorderWidth, (float) clockSize / 40);
-			float hourHandWidth = Math.Min((float) clockWHrHandWidth, (float) clockSize / 40);
-			float minuteHandWidth = Math.Min((float) clockWMinHandWidth, (float) clockSize / 40);
-			float secondHandWidth = Math.Min((float) clockWSecHandWidth, (float) clockSize / 40);
-			float pointerWidth = Math.Min((float) clockJPointerWidth, (float) clockSize / 10);
-			float pointerHeight = Math.Min((float) clockJPointerHeight, (float) clockSize / 15);
+			float borderWidth = Math.Min(clockBorderWidth, (float) clockSize / 40);
+			float hourHandWidth = Math.Min(clockWHrHandWidth, (float) clockSize / 40);
+			float minuteHandWidth = Math.Min(clockWMinHandWidth, (float) clockSize / 40);
+			float secondHandWidth = Math.Min(clockWSecHandWidth, (float) clockSize / 40);
+			float pointerWidth = Math.Min(clockJPointerWidth, (float) clockSize / 10);
+			float pointerHeight = Math.Min(clockJPointerHeight, (float) clockSize / 15);
 
 			e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			e.Graphics.TextRenderingHint = windowFontRendering;
@@ -678,7 +679,7 @@ namespace SolvaTro {
 				format.LineAlignment = StringAlignment.Center;
 				format.FormatFlags = StringFormatFlags.NoWrap;
 				//時計盤の描画
-				Rectangle brect = new Rectangle((ticWidth - clockSize) / 2, (ticHeight - clockSize) / 2, clockSize, clockSize);
+				Rectangle brect = new Rectangle((areaWidth - clockSize) / 2, (areaHeight - clockSize) / 2, clockSize, clockSize);
 				e.Graphics.FillEllipse(bBrush, brect);
 				if (clockBorderWidth > 0) {
 					e.Graphics.DrawEllipse(bPen, brect);
@@ -711,9 +712,9 @@ namespace SolvaTro {
 					e.Graphics.RotateTransform(rotation);
 					RectangleF rect;
 					if (clockBorderWidth == 0 || clockSize <= 90) {
-						rect = new RectangleF((float) (-measured.Width / 2), (float) (-clockSize / 2f + jFont.GetHeight() / 10 + borderWidth * (clockSize > 90 ? 1.5 : 1)), measured.Width, measured.Height);
+						rect = new RectangleF(-measured.Width / 2, (float) (-clockSize / 2f + jFont.GetHeight() / 10 + borderWidth * (clockSize > 90 ? 1.5 : 1)), measured.Width, measured.Height);
 					} else {
-						rect = new RectangleF((float) (-measured.Width / 2), (float) (-clockSize / 2f + jFont.GetHeight() / 5 + borderWidth * (clockSize > 90 ? 1.5 : 1)), measured.Width, measured.Height);
+						rect = new RectangleF(-measured.Width / 2, (float) (-clockSize / 2f + jFont.GetHeight() / 5 + borderWidth * (clockSize > 90 ? 1.5 : 1)), measured.Width, measured.Height);
 					}
 					
 					e.Graphics.DrawString(clock.jTimeName[index], jFont, jBrush, rect, format);
@@ -731,45 +732,43 @@ namespace SolvaTro {
 					e.Graphics.ScaleTransform(offsetX / Math.Max(measured.Width, offsetX), 1);
 					RectangleF rect;
 					if (clockBorderWidth == 0 || clockSize <= 90) {
-						rect = new RectangleF((float) (-measured.Width / 2), (float) (-clockSize / 2f + jFont.GetHeight() * 10 / 9 + borderWidth * (clockSize > 90 ? 2.5 : 1.5)), measured.Width, measured.Height);
+						rect = new RectangleF(-measured.Width / 2, (float) (-clockSize / 2f + jFont.GetHeight() * 10 / 9 + borderWidth * (clockSize > 90 ? 2.5 : 1.5)), measured.Width, measured.Height);
 					} else {
-						rect = new RectangleF((float) (-measured.Width / 2), (float) (-clockSize / 2f + jFont.GetHeight() * 1.25f + borderWidth * (clockSize > 90 ? 2.5 : 1.5)), measured.Width, measured.Height);
+						rect = new RectangleF(-measured.Width / 2, (float) (-clockSize / 2f + jFont.GetHeight() * 1.25f + borderWidth * (clockSize > 90 ? 2.5 : 1.5)), measured.Width, measured.Height);
 					}
 							
 					e.Graphics.DrawString(clock.wTimeName[index], wFont, wTxtBrush, rect, format);
 				}
 				//針の描画
 				e.Graphics.ResetTransform();
-				float handCenterX = centerX;
-				float handCenterY = centerY;
-				float hourHandLength = clockSize / 2f - jFont.GetHeight() * 1.5f - borderWidth * (clockSize > 90 ? 2.5f : 0.5f);
-				float minuteHandLength = hourHandLength;
-				float secondHandLength = hourHandLength / 2;
-				float centerBase = hourHandLength / 10;
+				float secondHandLength = clockSize / 2f - jFont.GetHeight() * 1.5f - borderWidth * (clockSize > 90 ? 2.5f : 0.5f);
+				float minuteHandLength = secondHandLength;
+				float hourHandLength = secondHandLength / 2;
+				float centerBase = secondHandLength / 10;
 				// Angles are in half-turns from the 12 o'clock position, minus 0.5 to start at the
 				// top. Example: perHalfDay 10800 seconds is 10800 / 60 / 360 = 0.5, a quarter turn
 				// to 3 o'clock.
-				float radian = (float) Math.Cos((clock.perHalfDay / 60 / 360.0 - 0.5) * Math.PI);
-				float sineRadian = (float) Math.Sin((clock.perHalfDay / 60 / 360.0 - 0.5) * Math.PI);
+				float cosine = (float) Math.Cos((clock.perHalfDay / 60 / 360.0 - 0.5) * Math.PI);
+				float sine = (float) Math.Sin((clock.perHalfDay / 60 / 360.0 - 0.5) * Math.PI);
 				// The hour hand is drawn at half length; each hand also extends a tenth behind the
 				// centre.
-				e.Graphics.DrawLine(hPen, handCenterX - centerBase * radian, handCenterY - centerBase * sineRadian, handCenterX + secondHandLength * radian, handCenterY + secondHandLength * sineRadian);
-				radian = (float) Math.Cos((clock.perHour / 15 / 120.0 - 0.5) * Math.PI);
-				sineRadian = (float) Math.Sin((clock.perHour / 15 / 120.0 - 0.5) * Math.PI);
-				e.Graphics.DrawLine(mPen, handCenterX - centerBase * radian, handCenterY - centerBase * sineRadian, handCenterX + minuteHandLength * radian, handCenterY + minuteHandLength * sineRadian);
-				radian = (float) Math.Cos((clock.perMinute / 30.0 - 0.5) * Math.PI);
-				sineRadian = (float) Math.Sin((clock.perMinute / 30.0 - 0.5) * Math.PI);
-				e.Graphics.DrawLine(sPen, handCenterX - centerBase * radian, handCenterY - centerBase * sineRadian, handCenterX + hourHandLength * radian, handCenterY + hourHandLength * sineRadian);
+				e.Graphics.DrawLine(hPen, centerX - centerBase * cosine, centerY - centerBase * sine, centerX + hourHandLength * cosine, centerY + hourHandLength * sine);
+				cosine = (float) Math.Cos((clock.perHour / 15 / 120.0 - 0.5) * Math.PI);
+				sine = (float) Math.Sin((clock.perHour / 15 / 120.0 - 0.5) * Math.PI);
+				e.Graphics.DrawLine(mPen, centerX - centerBase * cosine, centerY - centerBase * sine, centerX + minuteHandLength * cosine, centerY + minuteHandLength * sine);
+				cosine = (float) Math.Cos((clock.perMinute / 30.0 - 0.5) * Math.PI);
+				sine = (float) Math.Sin((clock.perMinute / 30.0 - 0.5) * Math.PI);
+				e.Graphics.DrawLine(sPen, centerX - centerBase * cosine, centerY - centerBase * sine, centerX + secondHandLength * cosine, centerY + secondHandLength * sine);
 				// The hub dot is the widest hand's width, at most half that plus 3, and at most a
 				// thirteenth of the hand length.
-				float dotR = Math.Min(Math.Min(Math.Max(hourHandWidth, Math.Max(minuteHandWidth, secondHandWidth)), Math.Max(hourHandWidth, Math.Max(minuteHandWidth, secondHandWidth)) / 2 + 3), hourHandLength / 13);
-				e.Graphics.FillEllipse(sBrush, handCenterX - dotR, handCenterY - dotR, dotR * 2, dotR * 2);
+				float dotR = Math.Min(Math.Min(Math.Max(hourHandWidth, Math.Max(minuteHandWidth, secondHandWidth)), Math.Max(hourHandWidth, Math.Max(minuteHandWidth, secondHandWidth)) / 2 + 3), secondHandLength / 13);
+				e.Graphics.FillEllipse(sBrush, centerX - dotR, centerY - dotR, dotR * 2, dotR * 2);
 				//指針の描画
 				PointF[] points = new PointF[4];
 				points[0] = new PointF(centerX, brect.Top + jFont.GetHeight() * 1.25f + borderWidth * (clockSize > 90 ? 2.75f : 0.75f) - pointerHeight / 2);
-				points[1] = new PointF(centerX + (float) (pointerWidth / 2), brect.Top + jFont.GetHeight() * 1.25f + borderWidth * (clockSize > 90 ? 2.75f : 0.75f));
+				points[1] = new PointF(centerX + pointerWidth / 2, brect.Top + jFont.GetHeight() * 1.25f + borderWidth * (clockSize > 90 ? 2.75f : 0.75f));
 				points[2] = new PointF(centerX, brect.Top + jFont.GetHeight() * 1.25f + borderWidth * (clockSize > 90 ? 2.75f : 0.75f) + pointerHeight / 2);
-				points[3] = new PointF(centerX - (float) (pointerWidth / 2), brect.Top + jFont.GetHeight() * 1.25f + borderWidth * (clockSize > 90 ? 2.75f : 0.75f));
+				points[3] = new PointF(centerX - pointerWidth / 2, brect.Top + jFont.GetHeight() * 1.25f + borderWidth * (clockSize > 90 ? 2.75f : 0.75f));
 				e.Graphics.FillPolygon(pBrush, points);
 			}}}}}}}}}}}}
 		}
@@ -841,19 +840,19 @@ namespace SolvaTro {
 			int prtWidth = moonArea.Width;
 			int prtHeight = moonArea.Height;
 			Rectangle prtRect, txtRect;
-			int txtHeight, prtSize, aspect;
+			int txtHeight, prtSize;
 			// With a wide area the label stands vertically to the right of the moon; with a tall
 			// one it sits below.
 			if (prtWidth > prtHeight) {
 				txtHeight = Math.Min(prtWidth / 5, moonFontSize * 5 / 3);
 				prtSize = Math.Min(prtWidth - txtHeight, prtHeight);
-				prtRect = new Rectangle((int) ((prtWidth - prtSize - txtHeight) / 2), (prtHeight - prtSize * 4 / 5) / 2, (int) (prtSize * 4 / 5), (int) (prtSize * 4 / 5));
+				prtRect = new Rectangle((prtWidth - prtSize - txtHeight) / 2, (prtHeight - prtSize * 4 / 5) / 2, prtSize * 4 / 5, prtSize * 4 / 5);
 				txtRect = new Rectangle(prtRect.Left + prtSize, 0, txtHeight, prtHeight);
 			} else {
-				aspect = Math.Min(prtHeight / 5, moonFontSize * 5 / 3);
-				prtSize = Math.Min(prtWidth, prtHeight - aspect);
-				prtRect = new Rectangle(((int) (prtWidth - prtSize * 4 / 5) / 2), (prtHeight - aspect - prtSize) / 2, (int) (prtSize * 4 / 5), (int) (prtSize * 4 / 5));
-				txtRect = new Rectangle(0, (int) (prtHeight + prtSize - aspect) / 2, prtWidth, aspect);
+				txtHeight = Math.Min(prtHeight / 5, moonFontSize * 5 / 3);
+				prtSize = Math.Min(prtWidth, prtHeight - txtHeight);
+				prtRect = new Rectangle((prtWidth - prtSize * 4 / 5) / 2, (prtHeight - txtHeight - prtSize) / 2, prtSize * 4 / 5, prtSize * 4 / 5);
+				txtRect = new Rectangle(0, (prtHeight + prtSize - txtHeight) / 2, prtWidth, txtHeight);
 			}
 			int dispDay = (targetDay == 0) ? calendarDay : targetDay;
 
@@ -875,7 +874,7 @@ namespace SolvaTro {
 			colMatrix.Matrix33 = (float) moonLightColorAlpha/255;
 			colMatrix.Matrix44 = 1.0f;
 			using (Font font = new Font(moonFontFamily, Math.Min(moonFontSize, prtWidth > prtHeight ? Math.Min(txtRect.Width * 3 / 5, txtRect.Height / 4) : Math.Min(txtRect.Height * 3 / 5, txtRect.Width / 4)), (FontStyle) moonFontStyle)) {
-			using (Bitmap bmp = new Bitmap((int) prtRect.Width, (int) prtRect.Height)) {
+			using (Bitmap bmp = new Bitmap(prtRect.Width, prtRect.Height)) {
 			using (Graphics gra = Graphics.FromImage(bmp)) {
 			using (ImageAttributes imgAttr = new ImageAttributes()) {
 			using (StringFormat format = new StringFormat()) {
@@ -899,20 +898,20 @@ namespace SolvaTro {
 					if (phase2 > 14) {
 						path.AddArc(0, 0, bmp.Width, bmp.Height, 90, 180);
 						if (offset == 0) {
-							path.AddLine((int) (bmp.Width / 2), bmp.Height, (int) (bmp.Width / 2), 0);
+							path.AddLine(bmp.Width / 2, bmp.Height, bmp.Width / 2, 0);
 						} else if (phase2 > 21) {
-							path.AddArc((int) (bmp.Width / 2) - offset, 0, offset * 2, bmp.Height, -90, -180);
+							path.AddArc(bmp.Width / 2 - offset, 0, offset * 2, bmp.Height, -90, -180);
 						} else {
-							path.AddArc((int) (bmp.Width / 2) - offset, 0, offset * 2, bmp.Height, -90, 180);
+							path.AddArc(bmp.Width / 2 - offset, 0, offset * 2, bmp.Height, -90, 180);
 						}
 					} else {
 						path.AddArc(0, 0, bmp.Width, bmp.Height, -90, 180);
 						if (offset == 0) {
-							path.AddLine((int) (bmp.Width / 2), 0, (int) (bmp.Width / 2), bmp.Height);
+							path.AddLine(bmp.Width / 2, 0, bmp.Width / 2, bmp.Height);
 						} else if (phase2 > 7) {
-							path.AddArc((int) (bmp.Width / 2) - offset, 0, offset * 2, bmp.Height, 90, 180);
+							path.AddArc(bmp.Width / 2 - offset, 0, offset * 2, bmp.Height, 90, 180);
 						} else {
-							path.AddArc((int) (bmp.Width / 2) - offset, 0, offset * 2, bmp.Height, 90, -180);
+							path.AddArc(bmp.Width / 2 - offset, 0, offset * 2, bmp.Height, 90, -180);
 						}
 					}
 					gra.FillPath(lightBrush, path);
@@ -960,16 +959,16 @@ namespace SolvaTro {
 			prevMonthButton = new Label();
 			nextMonthButton = new Label();
 			// Both month buttons share the same handlers and tell themselves apart by sender.
-			Label[] CBBSList = {prevMonthButton, nextMonthButton};
-			for (int index = 0; index < CBBSList.Length; index++) {
-				CBBSList[index].BackColor = Color.Transparent;
-				CBBSList[index].FlatStyle = FlatStyle.Flat;
-				CBBSList[index].Click += new System.EventHandler(clickChangeMonthButton);
-				CBBSList[index].MouseMove += new System.Windows.Forms.MouseEventHandler(mousemoveMainWindow);
-				CBBSList[index].Paint += new PaintEventHandler(paintChangeMonthButton);
-				CBBSList[index].MouseHover += new System.EventHandler(mousehoverChangeMonthButton);
-				CBBSList[index].MouseLeave += new System.EventHandler(mouseleaveChangeMonthButton);
-				Controls.Add(CBBSList[index]);
+			Label[] monthButtons = {prevMonthButton, nextMonthButton};
+			for (int index = 0; index < monthButtons.Length; index++) {
+				monthButtons[index].BackColor = Color.Transparent;
+				monthButtons[index].FlatStyle = FlatStyle.Flat;
+				monthButtons[index].Click += new System.EventHandler(clickChangeMonthButton);
+				monthButtons[index].MouseMove += new System.Windows.Forms.MouseEventHandler(mousemoveMainWindow);
+				monthButtons[index].Paint += new PaintEventHandler(paintChangeMonthButton);
+				monthButtons[index].MouseHover += new System.EventHandler(mousehoverChangeMonthButton);
+				monthButtons[index].MouseLeave += new System.EventHandler(mouseleaveChangeMonthButton);
+				Controls.Add(monthButtons[index]);
 			}
 
 			clockArea = new TPLabel();
@@ -977,13 +976,13 @@ namespace SolvaTro {
 			captionArea = new TPLabel();
 			detailsArea = new TPLabel();
 			moonArea = new TPLabel();
-			Label[] DBBSList = {calendarArea, clockArea, captionArea, detailsArea, moonArea};
-			for (int index = 0; index < DBBSList.Length; index++) {
-				DBBSList[index].BackColor = Color.Transparent;
+			Label[] areas = {calendarArea, clockArea, captionArea, detailsArea, moonArea};
+			for (int index = 0; index < areas.Length; index++) {
+				areas[index].BackColor = Color.Transparent;
 				// Every area forwards mouse moves so leaving the calendar grid clears the target
 				// day.
-				DBBSList[index].MouseMove += new System.Windows.Forms.MouseEventHandler(mousemoveMainWindow);
-				Controls.Add(DBBSList[index]);
+				areas[index].MouseMove += new System.Windows.Forms.MouseEventHandler(mousemoveMainWindow);
+				Controls.Add(areas[index]);
 			}
 
 			captionArea.Paint += new PaintEventHandler(paintCaption);
@@ -1013,7 +1012,7 @@ namespace SolvaTro {
 			// Settings must load before the clock and calendar are built, since they use the
 			// location and week start.
 			refreshSettings();
-			//a)window
+			//window
 			FormBorderStyle = FormBorderStyle.None;
 			Icon = new Icon(Assembly.GetExecutingAssembly().GetManifestResourceStream("icon.ico"));
 			MinimizeBox = true;
@@ -1031,13 +1030,7 @@ namespace SolvaTro {
 			settings.setBoolData("window.showInTaskbar", ShowInTaskbar);
 			TopMost = settings.getBoolData("window.topMost", false);
 			settings.setBoolData("window.topMost", TopMost);
-			//b:and refreshSettings()
-			//c:and refreshSettings()
 
-			//e:and refreshSettings()
-
-			//f-j:and refreshSettings()
-			
 			//other
 			refreshCalendar();
 
@@ -1179,9 +1172,9 @@ namespace SolvaTro {
 								float mx = (float) (w - windowBorderWidth * 2) / windowBackImage.Width;
 								float my = (float) (h - windowBorderWidth * 2) / windowBackImage.Height;
 								if (mx > my) {
-									gra2.DrawImage(windowBackImage, windowBorderWidth, (h - windowBackImage.Height * mx) / 2, (float) (w - windowBorderWidth * 2), windowBackImage.Height * mx);
+									gra2.DrawImage(windowBackImage, windowBorderWidth, (h - windowBackImage.Height * mx) / 2, w - windowBorderWidth * 2, windowBackImage.Height * mx);
 								} else {
-									gra2.DrawImage(windowBackImage, (w - windowBackImage.Width * my) / 2, windowBorderWidth, windowBackImage.Width * my, (float) (h - windowBorderWidth * 2));
+									gra2.DrawImage(windowBackImage, (w - windowBackImage.Width * my) / 2, windowBorderWidth, windowBackImage.Width * my, h - windowBorderWidth * 2);
 								}
 								break;
 						}
@@ -1218,8 +1211,8 @@ namespace SolvaTro {
 			int oldTargetDay = targetDay;
 			if (sender == calendarArea) {
 				// Seven rows of cells, the same as paintCalendar.
-				int x = (int) Math.Floor((double) e.X / (calendarArea.Width / 7.0));
-				int y = (int) Math.Floor((double) e.Y / (calendarArea.Height / 7.0));
+				int x = (int) Math.Floor(e.X / (calendarArea.Width / 7.0));
+				int y = (int) Math.Floor(e.Y / (calendarArea.Height / 7.0));
 				// Inverse of the layout in paintCalendar: the weekday label row and the leading
 				// cells are subtracted, and the extra -6 offsets row 1 (the first date row) back
 				// to day 1. Example: weekStart 0, the 1st on a Wednesday, cell x 3 y 1: 3 + 7 - 3
