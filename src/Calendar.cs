@@ -444,23 +444,23 @@ namespace SolvaTro
 							/* 日付補正 */
 							case 4:
 								/* 加減算を抽出する */
-								int opition = 0;
+								int direction = 0;
 								// "+-" must be tested before "+" so that its prefix is taken as
 								// nearest rather than after.
 								if (str.StartsWith ("+-"))
 								{
 									str = str.Substring (2);
-									opition = 0;
+									direction = 0;
 								}
 								else if (str.StartsWith ("+"))
 								{
 									str = str.Substring (1);
-									opition = 1;
+									direction = 1;
 								}
 								else if (str.StartsWith ("-"))
 								{
 									str = str.Substring (1);
-									opition = 2;
+									direction = 2;
 								}
 								else if (str != "")
 									goto DAYLIST_NEXTDATA;
@@ -469,14 +469,14 @@ namespace SolvaTro
 								if (int.TryParse (str, out tmp))
 								{
 									/* 加減算指定がない場合 */
-									if (opition == 0)
+									if (direction == 0)
 										goto DAYLIST_NEXTDATA;
 
 									/* 年初からの日数を設定 */
 									for (int l = 0; l < eDays.Count; l++)
 									{
 										/* 加算 or 減算を実行 */
-										eDays[l] = (double) eDays[l] + (opition == 1 ? tmp : -tmp);
+										eDays[l] = (double) eDays[l] + (direction == 1 ? tmp : -tmp);
 									}
 								}
 								/* 曜日の日付の場合 */
@@ -491,10 +491,10 @@ namespace SolvaTro
 										int dow = Array.IndexOf (dowName, str) - (int) dateRes.DayOfWeek;
 
 										/* 最も近い曜日に補正 */
-										if (opition == 0)
+										if (direction == 0)
 											dow = dow > 3 ? dow - 7 : (dow < -3 ? dow + 7 : dow);
 										/* 後の曜日に補正 */
-										else if (opition == 1)
+										else if (direction == 1)
 											dow = dow < 0 ? dow + 7 : dow;
 										else
 											dow = dow > 0 ? dow - 7 : dow;
@@ -515,10 +515,10 @@ namespace SolvaTro
 										int dow = Array.IndexOf (jikkan, str) - (int) Math.Floor (date) % 10;
 
 										/* 最も近い十干に補正 */
-										if (opition == 0)
+										if (direction == 0)
 											dow = dow > 5 ? dow - 10 : (dow < -5 ? dow + 10 : (Math.Abs (dow) == 5 ? (dateRes.Hour < 12 ? -5 : 5) : dow));
 										/* 後の十干に補正 */
-										else if (opition == 1)
+										else if (direction == 1)
 											dow = dow < 0 ? dow + 10 : dow;
 										else
 											dow = dow > 0 ? dow - 10 : dow;
@@ -539,10 +539,10 @@ namespace SolvaTro
 										int dow = Array.IndexOf (junishi, str) - ((int) Math.Floor (date) + 2) % 12;
 
 										/* 最も近い十二支に補正 */
-										if (opition == 0)
+										if (direction == 0)
 											dow = dow > 6 ? dow - 12 : (dow < -6 ? dow + 12 : (Math.Abs (dow) == 6 ? (dateRes.Hour < 12 ? -6 : 6) : dow));
 										/* 後の十二支に補正 */
-										else if (opition == 1)
+										else if (direction == 1)
 											dow = dow < 0 ? dow + 12 : dow;
 										else
 											dow = dow > 0 ? dow - 12 : dow;
@@ -575,7 +575,7 @@ namespace SolvaTro
 										double date = (double) eDays[l];
 
 										/* 前方向の検査日数 */
-										if (opition != 1)
+										if (direction != 1)
 										{
 											for (int j = 0; j < 31; j++)
 											{
@@ -596,7 +596,7 @@ namespace SolvaTro
 										}
 
 										/* 後方向の検査日数 */
-										if (opition != 2)
+										if (direction != 2)
 										{
 											for (int j = 0; j < 31; j++)
 											{
@@ -747,16 +747,16 @@ namespace SolvaTro
 		{
 			// Ecliptic longitudes of the principal terms, in order from the 11th lunar month term
 			// (270) onward after the rotation by (i + 11) % 12.
-			int[] whenNun = {300,330,0,30,60,90,120,150,180,210,240,270};
-			ArrayList realNoonList = new ArrayList();
+			int[] chukiEL = {300,330,0,30,60,90,120,150,180,210,240,270};
+			ArrayList lunarMonths = new ArrayList();
 
 			/* 指定年の旧年末と新年始を対象にして中気の日時を求める */
-			double[] realNun = new double[16];
+			double[] chukiDays = new double[16];
 			for (int i = 0, j = -1; i < 16; i++)
 			{
 				// Entry 0 comes from the year before, entries 1 to 12 from this year, and 13 to 15
 				// from the next year. j moves up after entries 0 and 12.
-				realNun[i] = this.getJulianDay (year + j, this.getDateBySunEL (year + j, whenNun[(i + 11) % 12]));
+				chukiDays[i] = this.getJulianDay (year + j, this.getDateBySunEL (year + j, chukiEL[(i + 11) % 12]));
 
 				/* 十一月中気から二月中気まで */
 				if (i % 12 == 0)
@@ -764,7 +764,7 @@ namespace SolvaTro
 			}
 
 			/* 中気、節気の処理 */
-			double newMoon = realNun[0] - this.getMoonAge (realNun[0]);
+			double newMoon = chukiDays[0] - this.getMoonAge (chukiDays[0]);
 			for (int i = 0; i < 16;)
 			{
 
@@ -787,7 +787,7 @@ namespace SolvaTro
 				moonData[5] = 0;
 
 				/* 当月内の中気を処理する */
-				for (; i < 16 && moonData[1] <= realNun[i] && realNun[i] < moonData[1] + moonData[2]; i++)
+				for (; i < 16 && moonData[1] <= chukiDays[i] && chukiDays[i] < moonData[1] + moonData[2]; i++)
 				{
 					/* 対象旧年の場合、一桁月 */
 					if (moonData[3] < 2)
@@ -799,11 +799,11 @@ namespace SolvaTro
 						/* 閏月期間は初期値を設定する */
 						moonData[4] = 0;
 
-						int j = realNoonList.Count - 1;
+						int j = lunarMonths.Count - 1;
 						int k = 1;
 						for (; j >= 0; j--, k++)
 						{
-							double[] moonDataIns = (double[]) realNoonList[j];
+							double[] moonDataIns = (double[]) lunarMonths[j];
 
 							/* 対象の旧月に存在するなら */
 							if (moonDataIns[3] >= 2)
@@ -816,46 +816,46 @@ namespace SolvaTro
 				}
 
 				/* 日付一覧に格納 */
-				realNoonList.Add (moonData);
+				lunarMonths.Add (moonData);
 
 				/* 次月に進む */
 				newMoon += 40 - this.getMoonAge (newMoon + 40);
 			}
 
 			/* 閏月と旧暦月を設定するため回転 */
-			for (int i = 0, j = 9; i < realNoonList.Count; i++)
+			for (int i = 0, j = 9; i < lunarMonths.Count; i++)
 			{
 
 				/* 当月データ */
-				double[] moonData = (double[]) realNoonList[i];
+				double[] moonData = (double[]) lunarMonths[i];
 
 				/* 旧暦月指定と紐づき中気 */
-				int whenRN = 0;
+				int anchorMonth = 0;
 				// moonData[4] points ahead to the month that carries the anchoring key term. This
 				// index can run past the list for trailing months with no term.
-				switch ((int) ((double[]) realNoonList[i + (int) moonData[4]])[3])
+				switch ((int) ((double[]) lunarMonths[i + (int) moonData[4]])[3])
 				{
 					case 2:
-						whenRN = 9;
+						anchorMonth = 9;
 						break;
 					case 3:
-						whenRN = 0;
+						anchorMonth = 0;
 						break;
 					case 4:
-						whenRN = 3;
+						anchorMonth = 3;
 						break;
 					case 5:
-						whenRN = 6;
+						anchorMonth = 6;
 						break;
 				}
 
 				/* 旧暦月が紐づきと一致しているか、旧暦月が中限界区間(該当月に定義なく 30 日まで延長すれば定義できる区間)で対象旧月なら */
-				if ((j + moonData[4]) % 12 == whenRN || (((j + moonData[4] + 6 - whenRN) % 12 > 5) && moonData[3] != 0 || ((j + moonData[4] + 6 - whenRN) % 12 <= 5
+				if ((j + moonData[4]) % 12 == anchorMonth || (((j + moonData[4] + 6 - anchorMonth) % 12 > 5) && moonData[3] != 0 || ((j + moonData[4] + 6 - anchorMonth) % 12 <= 5
 				&& ((j < 9 && (i - j) == 3) || (j >= 9 && j - i == 9)))))
 				{
 					j = (j + 1) % 12;
 				}
-				else if ((j + moonData[4] + 6 - whenRN) % 12 > 5)
+				else if ((j + moonData[4] + 6 - anchorMonth) % 12 > 5)
 				{
 					/* 閏月判定を格納 */
 					moonData[5] = 1;
@@ -863,7 +863,7 @@ namespace SolvaTro
 				else
 				{
 					/* 年始から紐づき中気までの通算月数 */
-					int add = whenRN - j - (int) moonData[4];
+					int add = anchorMonth - j - (int) moonData[4];
 					if (add < 0) add += 12;
 
 					/* 閏月判定を格納して実月を決定 */
@@ -872,7 +872,7 @@ namespace SolvaTro
 					/* 当月データを回転する */
 					for (int k = i - 1; k >= 0; k--)
 					{
-						double[] moonRoll = (double[]) realNoonList[k];
+						double[] moonRoll = (double[]) lunarMonths[k];
 						// A shift found late renumbers earlier months, clearing leap flags until
 						// the shift is used up.
 						moonRoll[0] = (moonRoll[0] - 1 + add) % 12 + 1;
@@ -894,7 +894,7 @@ namespace SolvaTro
 				/* 旧暦月判定を格納 */
 				moonData[0] = j + 1;
 			}
-			return realNoonList;
+			return lunarMonths;
 		}
 
 		/// <summary>
@@ -1013,7 +1013,7 @@ namespace SolvaTro
 		private double getSunEL (double T)
 		{
 			/* 太陽の平均黄経を補正する */
-			double res = (this.getSunMEL (T) + -0.0057 + 0.0048 * Math.Cos ((1934 * T / 36525 + 145) * Math.PI / 180)) % 360;
+			double res = (this.getSunMEL (T) - 0.0057 + 0.0048 * Math.Cos ((1934 * T / 36525 + 145) * Math.PI / 180)) % 360;
 			return res < 0 ? res + 360 : res;
 		}
 
@@ -1024,8 +1024,7 @@ namespace SolvaTro
 		/// <returns>月齢</returns>
 		public double getMoonAge (double T)
 		{
-			double buf = T;
-			double res = buf;
+			double res = T;
 			int count = 0;
 			bool loop;
 			do
@@ -1040,7 +1039,7 @@ namespace SolvaTro
 				loop = D > 0.001 || count < 10;
 			} while (loop);
 			// The age comes out in days, from the new moon before T up to T.
-			return buf - res;
+			return T - res;
 		}
 
 		/// <summary>
@@ -1124,31 +1123,31 @@ namespace SolvaTro
 				amend = 0;
 
 			/* 初期値は「(求める黄経 - 指定値の黄経)/ 360 で 1 年間の増減を補正した値」として探索を始める*/
-			double serachL = Math.Floor ((angle - tEL - amend) * 0.9);
+			double searchDays = Math.Floor ((angle - tEL - amend) * 0.9);
 
 			do
 			{
 				/* 求める黄経を求まり次第ループ脱却 */
-				double nun = this.getSunEL (serachL + jday);
-				if (nun < tEL)
+				double currentEL = this.getSunEL (searchDays + jday);
+				if (currentEL < tEL)
 					tEL += amend;
-				if (nun >= angle && tEL < angle)
+				if (currentEL >= angle && tEL < angle)
 				{
 					/* 求める黄経が見つかったら、前日との間を補間する */
-					serachL += (angle - nun) / (nun - tEL);
-					serachL += (angle - this.getSunEL (serachL + jday)) / (nun - tEL);
+					searchDays += (angle - currentEL) / (currentEL - tEL);
+					searchDays += (angle - this.getSunEL (searchDays + jday)) / (currentEL - tEL);
 					break;
 				}
 				else
 				{
 					/* まだ探索中なら翌日に進む */
-					tEL = nun;
-					serachL += 1;
+					tEL = currentEL;
+					searchDays += 1;
 				}
 			} while (true);
 
 			/* 時間を返す（15:00 以降を前日で返す） */
-			return serachL + 0.375 - (58 + 0.44 * (year - 1990)) / 86400.0;
+			return searchDays + 0.375 - (58 + 0.44 * (year - 1990)) / 86400.0;
 		}
 
 		/// <summary>
