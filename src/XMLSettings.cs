@@ -235,10 +235,9 @@ namespace SolvaTro
 			{
 				if(n.LocalName == "datetime")
 				{
-					CultureInfo ci = CultureInfo.InvariantCulture;
 					try{
 						returnv = DateTime.ParseExact(n.InnerText,"yyyy-MM-ddTHH:mm:ss",
-							ci);
+							CultureInfo.InvariantCulture);
 					}catch(SystemException){}
 				}
 			}
